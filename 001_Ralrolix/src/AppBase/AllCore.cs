@@ -1,9 +1,6 @@
 using Ralrolix.AppBase;
 using Ralrolix.AppBase.Dtos.SqlSugar;
 using Ralrolix.AppBase.Models;
-using Ralrolix.AppBase.Models.WfDto;
-using Ralrolix.AppBase.Utils;
-using Ralrolix.Core;
 using SqlSugar;
 using System;
 
@@ -296,8 +293,8 @@ namespace AppBase
         public static readonly SqlSugarClient SqlContext = new SqlSugarClient(
             new ConnectionConfig()
             {
-
-                ConnectionString = "PORT=1921;DATABASE=app_db;HOST=db.example;PASSWORD=YOUR_PASSWORD;USER ID=YOUR_USER"
+                ConfigId = AppSettings.MainDB.ToLower(),
+                ConnectionString = Environment.GetEnvironmentVariable("RALROLIX_DB") ?? "PORT=1921;DATABASE=app_db;HOST=db.example;PASSWORD=YOUR_PASSWORD;USER ID=YOUR_USER"
 ,
                 DbType = DbType.PostgreSQL,
                 IsAutoCloseConnection = true,

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Ralrolix.AppBase.Dtos.ResDtos;
 using Ralrolix.AppBase.Dtos.SqlSugar;
+using Ralrolix.AppBase.Extensions;
 using SqlSugar;
 
 namespace Ralrolix.AppBase.Daos

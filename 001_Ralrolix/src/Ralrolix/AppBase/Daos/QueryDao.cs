@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Reflection;
 using System.Threading.Tasks;
 using Ralrolix.AppBase.Dtos.ResDtos;
 using Ralrolix.AppBase.Dtos.SqlSugar;
