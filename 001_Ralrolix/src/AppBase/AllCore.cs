@@ -167,6 +167,19 @@ namespace AppBase
         public static readonly string field_area = "textField_kv0d6423";
         #endregion
 
+        #region ICS礼品
+        /// <summary>
+        /// ICS积分商城礼品表单，每个sku一条
+        /// </summary>
+        public static readonly string formid_proFormId = "FORM-7J866K91QWNUB2RK8XJ5MD3HQ4LR2TTS6CHKSR1";
+        public static readonly string field_proId = "textField_ksh2hmug";
+        public static readonly string field_proNameICS = "textField_ksh2hmuh";
+        public static readonly string field_proPrice = "numberField_ksh2hmui";
+        public static readonly string field_proState = "textField_ksh2hmuj";
+        public static readonly string field_proIsUsing = "textField_ksh2hmuk";
+        public static readonly string field_proSkuCount = "textField_ksh2hmul";
+        #endregion
+
         /// <summary>
         /// 分页 每页最大条数
         /// </summary>

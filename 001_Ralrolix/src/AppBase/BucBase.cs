@@ -13,7 +13,7 @@ namespace AppBase
     /// </summary>
     public class BucBase
     {
-        private const string API_SERVER = "https://s-api.alibaba-inc.com/";
+        private static readonly string API_SERVER = Environment.GetEnvironmentVariable("BUC_API_SERVER") ?? "https://s-api.alibaba-inc.com/";
         private const string API_VERSION = "1.0";
         private string _apiKey = "";
         private string _apiSecret = "";
