@@ -14,11 +14,6 @@ namespace SqlSugar
             TableName = tableName;
         }
 
-        public SugarTable(string tableName, string tableDescription) : this(tableName)
-        {
-            TableDescription = tableDescription;
-        }
-
         public string TableName { get; set; }
         public string TableDescription { get; set; }
     }

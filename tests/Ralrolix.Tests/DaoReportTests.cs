@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using AppBase;
 using Ralrolix.AppBase.Daos;
 using Ralrolix.AppBase.Dtos.SqlSugar;
+using Ralrolix.Example;
 using Xunit;
 
 namespace Ralrolix.Tests

@@ -1,11 +1,8 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
-using AppBase;
 using Newtonsoft.Json;
-using Ralrolix.AppBase.Daos;
 using Ralrolix.AppBase.Dtos.SqlSugar;
-using SqlSugar;
+using Ralrolix.Example;
 using Xunit;
 
 // The daos share AllCore.SqlContext, whose auto-close setting DaoReport switches.
@@ -13,27 +10,6 @@ using Xunit;
 
 namespace Ralrolix.Tests
 {
-    /// <summary>
-    /// A row of the present table in 001_Ralrolix/example/schema.sql.
-    /// </summary>
-    [SugarTable("present")]
-    public class Present
-    {
-        [SugarColumn(IsPrimaryKey = true)]
-        public int id { get; set; }
-        public string name { get; set; }
-        public decimal price { get; set; }
-        public string state { get; set; }
-        public DateTime created { get; set; }
-    }
-
-    public class PresentDao : QueryDao<Present>
-    {
-        public PresentDao() : base(AllCore.SqlContext)
-        {
-        }
-    }
-
     public class QueryDaoTests
     {
         private readonly PresentDao dao = new PresentDao();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Ralrolix.AppBase.Dtos.SqlSugar;
+using Ralrolix.Example;
 using Xunit;
 
 namespace Ralrolix.Tests
