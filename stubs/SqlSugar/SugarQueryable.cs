@@ -167,16 +167,14 @@ namespace SqlSugar
             {
                 sql += (take.HasValue ? " LIMIT " + take.Value : "") + (skip > 0 ? " OFFSET " + skip : "");
             }
-            string cacheKey = typeof(T).FullName + "|" + sql + "|" + string.Join("|", _parameters.Select(p => p.Key + "=" + p.Value));
-            List<T> rows;
-            if (_useCache && _client.Cache.TryGetValue(cacheKey, out object cached))
-            {
-                rows = (List<T>)cached;
-            }
-            else
+            string cacheKey = _useCache
+                ? typeof(T).FullName + "|" + sql + "|" + string.Join("|", _parameters.Select(p => p.Key + "=" + p.Value))
+                : null;
+            List<T> rows = cacheKey != null && _client.Cache.TryGetValue(cacheKey, out object cached) ? (List<T>)cached : null;
+            if (rows == null)
             {
                 rows = (await _client.RunAsync(c => c.QueryAsync<T>(sql, new DynamicParameters(_parameters)))).ToList();
-                if (_useCache)
+                if (cacheKey != null)
                 {
                     _client.Cache[cacheKey] = rows;
                 }
