@@ -30,16 +30,15 @@ namespace Ralrolix.SyncPresentFromICS
         /// </summary>
         public static void SyncPresent()
         {
-            // Any exception ends the run early and is only logged, so records after the failure
-            // point stay unsynced until the next run.
+            // Any exception ends the run early; it is logged and thrown on, so the run fails
+            // and records after the failure point stay unsynced until the next run.
             try
             {
                 //获取ICS全部礼品
                 List<ProductModel> listICS = new List<ProductModel>();
-                // A null JsonData list leaves listICS empty; every existing form record then lands
-                // in the delist set.
+                // A reply without a JsonData list throws, so a failed query delists no form record.
                 HttpRequestHelper.ContentModel Content = HttpRequestHelper.QueryProduct();
-                List<HttpRequestHelper.ProductDetailsModel> jsonDataList = Content.JsonData;
+                List<HttpRequestHelper.ProductDetailsModel> jsonDataList = Content.JsonData ?? throw new InvalidOperationException("ICS礼品查询未返回礼品列表");
                 if (jsonDataList?.Count > 0)
                 {
                     foreach (var item in jsonDataList)
@@ -176,6 +175,7 @@ namespace Ralrolix.SyncPresentFromICS
             catch (Exception ex)
             {
                 HH.Project.Utils.Log.LogHelper.WriteLog(ex.ToString(), "同步礼品数据到宜搭");
+                throw;
             }
 
         }

@@ -2,6 +2,7 @@
 // doing real SQL on PostgreSQL through Npgsql.
 using System;
 using System.Collections.Concurrent;
+using System.Threading;
 using System.Threading.Tasks;
 using Npgsql;
 
@@ -42,12 +43,32 @@ namespace SqlSugar
         public object ConfigId { get; set; }
         public string ConnectionString { get; set; }
         public DbType DbType { get; set; }
+        private bool _isAutoCloseConnection;
         /// <summary>
-        /// True opens and closes a connection for each call; false keeps one open across calls.
+        /// True opens and closes a connection for each call; false keeps one open across calls,
+        /// closed when this is set back to true.
         /// </summary>
-        public bool IsAutoCloseConnection { get; set; }
+        public bool IsAutoCloseConnection
+        {
+            get => _isAutoCloseConnection;
+            set
+            {
+                _isAutoCloseConnection = value;
+                if (value)
+                {
+                    AutoCloseOn?.Invoke();
+                }
+            }
+        }
         public InitKeyType InitKeyType { get; set; }
         public ConnMoreSettings MoreSettings { get; set; }
+
+        /// <summary>
+        /// Closes the connection that the client of this config keeps open.
+        /// </summary>
+        internal Action AutoCloseOn { get; set; }
+
+        internal ConnectionConfig Copy() => (ConnectionConfig)MemberwiseClone();
     }
 
     /// <summary>
@@ -78,11 +99,16 @@ namespace SqlSugar
         /// <summary>
         /// Rows of lookups made with WithCacheIF(true), by SQL text and parameter values.
         /// </summary>
-        internal ConcurrentDictionary<string, object> Cache { get; } = new ConcurrentDictionary<string, object>();
+        internal ConcurrentDictionary<string, object> Cache { get; init; } = new ConcurrentDictionary<string, object>();
 
         public SqlSugarClient(ConnectionConfig config)
         {
             CurrentConnectionConfig = config;
+            config.AutoCloseOn = () =>
+            {
+                _connection?.Dispose();
+                _connection = null;
+            };
         }
 
         public ConnectionConfig CurrentConnectionConfig { get; set; }
@@ -137,5 +163,36 @@ namespace SqlSugar
                 return await work(connection);
             }
         }
+    }
+
+    /// <summary>
+    /// A client that threads may share: each async flow works through a SqlSugarClient of its
+    /// own, made on the flow's first use with a copy of the config; all of them share one cache.
+    /// A flow's client carries on into the tasks that the flow starts.
+    /// </summary>
+    public class SqlSugarScope : ISqlSugarClient, ITenant
+    {
+        private readonly ConnectionConfig _config;
+        private readonly AsyncLocal<SqlSugarClient> _context = new AsyncLocal<SqlSugarClient>();
+        private readonly ConcurrentDictionary<string, object> _cache = new ConcurrentDictionary<string, object>();
+
+        public SqlSugarScope(ConnectionConfig config)
+        {
+            _config = config;
+        }
+
+        private SqlSugarClient Context => _context.Value ??= new SqlSugarClient(_config.Copy()) { Cache = _cache };
+
+        public ConnectionConfig CurrentConnectionConfig
+        {
+            get => Context.CurrentConnectionConfig;
+            set => Context.CurrentConnectionConfig = value;
+        }
+
+        public ISugarQueryable<T> Queryable<T>() where T : class => Context.Queryable<T>();
+
+        public ITenant AsTenant() => this;
+
+        public ISqlSugarClient GetConnection(object configId) => Context.GetConnection(configId);
     }
 }

@@ -67,5 +67,12 @@ namespace Ralrolix.Tests
             Assert.False(failing.AutoCloseInHooks);
             Assert.True(AllCore.SqlContext.CurrentConnectionConfig.IsAutoCloseConnection);
         }
+
+        [Fact]
+        public async Task ReportsOnOtherThreadsAtOnce()
+        {
+            var pages = await Task.WhenAll(Enumerable.Range(0, 8).Select(_ => Task.Run(() => new PresentReport().QueryAsync(1, 2, null, "id"))));
+            Assert.All(pages, page => Assert.Equal(new[] { 1, 2 }, page.Data.Select(p => p.id)));
+        }
     }
 }

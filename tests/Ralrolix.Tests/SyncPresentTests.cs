@@ -57,6 +57,10 @@ namespace Ralrolix.Tests
                 Assert.Equal("7", (string)records["10021"][AllCore.field_proSkuCount]);
                 Assert.Equal("下架", (string)records["10023"][AllCore.field_proState]);
                 Assert.Equal("上架", (string)records["10022"][AllCore.field_proState]);
+
+                File.WriteAllText(file, "{\"JsonData\":null}");
+                Assert.Throws<InvalidOperationException>(Program.SyncPresent);
+                Assert.Equal("上架", (string)FormRecords()["10022"][AllCore.field_proState]);
             }
             finally
             {

@@ -298,12 +298,13 @@ namespace AppBase
 
 
         /// <summary>
-        /// One client for the whole process, built the first time AllCore is used.
+        /// One client for the whole process, built the first time AllCore is used; a SqlSugarScope,
+        /// so requests on other threads each work through a client and connection of their own.
         /// IsAutoCloseConnection true closes the connection after each operation;
         /// InitKeyType.Attribute reads keys from entity attributes; PgSqlIsAutoToLower false sends
         /// table and column names as written, so their case must match PostgreSQL.
         /// </summary>
-        public static readonly SqlSugarClient SqlContext = new SqlSugarClient(
+        public static readonly SqlSugarScope SqlContext = new SqlSugarScope(
             new ConnectionConfig()
             {
                 ConfigId = AppSettings.MainDB.ToLower(),

@@ -77,16 +77,20 @@ namespace AppBase
             }
             catch (FlurlHttpException ex)
             {
-                // An HTTP error status yields an empty string; any other exception returns its
-                // text as the result.
+                // An HTTP error status returns the gateway's error body; a call that got no answer
+                // (network failure, timeout) throws, as does any other exception.
                 var resData = await ex.GetResponseStringAsync();
                 Console.WriteLine(ex.Message);
+                if (ex.StatusCode == null)
+                {
+                    throw;
+                }
+                return resData;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.ToString();
+                throw;
             }
-            return string.Empty;
         }
         public Task<String> CallApi(String api, SortedDictionary<String, String> parms)
         {

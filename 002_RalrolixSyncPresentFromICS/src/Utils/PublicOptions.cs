@@ -52,7 +52,7 @@ namespace HH.Project.Utils
         }
 
         /// <summary>
-        /// The platform's answer, or null when the call gave no JSON (BucBase answers "" or an error text).
+        /// The platform's answer, or null when the reply is not JSON, such as an empty or plain-text error body.
         /// </summary>
         private static JObject Answer(string text)
         {
