@@ -152,11 +152,6 @@ namespace SqlSugar
                 }
                 return await work(_connection);
             }
-            if (_connection != null)
-            {
-                await _connection.DisposeAsync();
-                _connection = null;
-            }
             await using (var connection = new NpgsqlConnection(CurrentConnectionConfig.ConnectionString))
             {
                 await connection.OpenAsync();
