@@ -37,22 +37,22 @@ namespace Ralrolix.SyncPresentFromICS
                 //获取ICS全部礼品
                 List<ProductModel> listICS = new List<ProductModel>();
                 // A reply without a JsonData list throws, so a failed query delists no form record.
-                HttpRequestHelper.ContentModel Content = HttpRequestHelper.QueryProduct();
-                List<HttpRequestHelper.ProductDetailsModel> jsonDataList = Content.JsonData ?? throw new InvalidOperationException("ICS礼品查询未返回礼品列表");
-                if (jsonDataList?.Count > 0)
+                HttpRequestHelper.ContentModel content = HttpRequestHelper.QueryProduct();
+                List<HttpRequestHelper.ProductDetailsModel> jsonDataList = content.JsonData ?? throw new InvalidOperationException("ICS礼品查询未返回礼品列表");
+                if (jsonDataList.Count > 0)
                 {
                     foreach (var item in jsonDataList)
                     {
                         // Each SKU becomes its own form record, with the product name and SKU name
                         // joined by a space; the points price and listing status come from the
                         // parent product, so all SKUs of one product share them.
-                        foreach (var item2 in item.List_ProductSku)
+                        foreach (var sku in item.List_ProductSku)
                         {
                             listICS.Add(new ProductModel()
                             {
-                                skuId = item2.ProductSkuID.ToString(),
-                                name = item.ProductName + " " + item2.SkuName,
-                                count = item2.StockCount,
+                                skuId = sku.ProductSkuID.ToString(),
+                                name = item.ProductName + " " + sku.SkuName,
+                                count = sku.StockCount,
                                 price = item.IntegralPrice,
                                 state = item.ProductStatus == 1 ? "上架" : "下架",
                                 isUsing = "启用"
@@ -62,18 +62,18 @@ namespace Ralrolix.SyncPresentFromICS
                 }
 
                 //获取宜搭的全部礼品sku
-                bool isBoolean = true;
+                bool hasMorePages = true;
                 int i = 1;
                 List<idcodeModel> yidaList = new List<idcodeModel>();
-                while (isBoolean)
+                while (hasMorePages)
                 {
                     // The page index is assigned into AllCore.pageindex as a side effect, so after
                     // the loop it holds the first empty page's number.
                     string result = PublicOptions.GetListDetails(AllCore.formid_proFormId, AllCore.pageindex = i.ToString(), AllCore.pageSize);
-                    var aaa = JsonConvert.DeserializeObject<resultData>(result);
-                    var list = aaa.result.data;
+                    var response = JsonConvert.DeserializeObject<resultData>(result);
+                    var list = response.result.data;
                     // Paging stops only when a page comes back empty; a null result or data list
-                    // throws here and the catch skips the whole sync.
+                    // throws here and the run fails.
                     if (list.Count() != 0)
                     {
                         foreach (var item in list)
@@ -89,7 +89,7 @@ namespace Ralrolix.SyncPresentFromICS
 
                     if (list.Count() == 0)
                     {
-                        isBoolean = false;
+                        hasMorePages = false;
                     }
                 }
 
@@ -101,15 +101,15 @@ namespace Ralrolix.SyncPresentFromICS
                 // SKU ids missing from the form are new and get a full record; matching is by
                 // exact string, so the ICS id's ToString form must equal what was stored in the
                 // form's id field.
-                var addskuId = codeListICS.Where(w => !codeListYida.Contains(w)).ToList();
-                var skuId = codeListICS.Where(w => codeListYida.Contains(w)).ToList();
+                var addSkuId = codeListICS.Where(w => !codeListYida.Contains(w)).ToList();
+                var updateSkuId = codeListICS.Where(w => codeListYida.Contains(w)).ToList();
                 // Form codes absent from the ICS catalogue are only marked delisted, never
                 // deleted, so they are counted again on every later run.
-                var UpdateIsUsing = codeListYida.Where(w => !codeListICS.Contains(w)).ToList();
-                Console.WriteLine("添加数量" + addskuId.Count());
-                Console.WriteLine("更新数量" + skuId.Count());
-                Console.WriteLine("需要更新下架数量" + UpdateIsUsing.Count());
-                foreach (var item in addskuId)
+                var delistSkuId = codeListYida.Where(w => !codeListICS.Contains(w)).ToList();
+                Console.WriteLine("添加数量" + addSkuId.Count());
+                Console.WriteLine("更新数量" + updateSkuId.Count());
+                Console.WriteLine("需要更新下架数量" + delistSkuId.Count());
+                foreach (var item in addSkuId)
                 {
                     var model = listICS.FirstOrDefault(f => f.skuId == item);
                     var dic = new Dictionary<string, string>
@@ -130,7 +130,7 @@ namespace Ralrolix.SyncPresentFromICS
                         HH.Project.Utils.Log.LogHelper.WriteLog("添加一条成功：" + model.name, "OP");
                     }
                 }
-                foreach (var item in skuId)
+                foreach (var item in updateSkuId)
                 {
                     var model = listICS.FirstOrDefault(f => f.skuId == item);
                     // Updates omit the enabled field, so a manual change to it in the form
@@ -153,7 +153,7 @@ namespace Ralrolix.SyncPresentFromICS
                         HH.Project.Utils.Log.LogHelper.WriteLog("编辑一条成功：" + model.name, "OP");
                     }
                 }
-                foreach (var item in UpdateIsUsing)
+                foreach (var item in delistSkuId)
                 {
                     var dic = new Dictionary<string, string>
              {
