@@ -32,8 +32,7 @@ namespace AppBase
             hmac.Key = Encoding.UTF8.GetBytes(_apiSecret);
             using (hmac)
             {
-                var value = hmac.ComputeHash(bytes);
-                return Convert.ToBase64String(value);
+                return Convert.ToBase64String(hmac.ComputeHash(bytes));
             }
         }
         /// <summary>
@@ -50,14 +49,13 @@ namespace AppBase
             var pstr = parms.Select(s => { return s.Key + "=" + s.Value; });
             // Only the api path is signed, not API_SERVER.
             var signature = this.getSignature(timestamp, nonce, api, string.Join('&', pstr));
-            var headerAry = new Dictionary<String, String>{
+            return new Dictionary<String, String>{
                         {"X-Hmac-Auth-Timestamp",timestamp},
                         {"X-Hmac-Auth-Version",API_VERSION},
                         {"X-Hmac-Auth-Nonce",nonce},
                         {"apiKey",_apiKey},
                         {"X-Hmac-Auth-Signature",signature}
                         };
-            return headerAry;
         }
         /// <summary>
         /// 调用
@@ -86,10 +84,6 @@ namespace AppBase
                     throw;
                 }
                 return resData;
-            }
-            catch (Exception)
-            {
-                throw;
             }
         }
         public Task<String> CallApi(String api, SortedDictionary<String, String> parms)
