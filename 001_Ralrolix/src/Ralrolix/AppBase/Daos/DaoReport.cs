@@ -31,7 +31,7 @@ namespace Ralrolix.AppBase.Daos
         public async Task<PageListDto<TEntity>> QueryAsync(
             int intPageIndex = 1, int intPageSize = 20, SearchFilter searchFilter = default(SearchFilter), string strOrderByFileds = default(string))
         {
-            bool IsAutoCloseConnection = SugarClient.CurrentConnectionConfig.IsAutoCloseConnection;
+            bool isAutoCloseConnection = SugarClient.CurrentConnectionConfig.IsAutoCloseConnection;
             PageListDto<TEntity> result = default(PageListDto<TEntity>);
             // Auto-close is switched off so the connection stays open from QueryBefore through
             // QueryAfter instead of closing after each statement.
@@ -79,7 +79,7 @@ namespace Ralrolix.AppBase.Daos
             {
                 // Puts back the caller's setting even when a hook or a query throws, since the
                 // config belongs to the shared client.
-                SugarClient.CurrentConnectionConfig.IsAutoCloseConnection = IsAutoCloseConnection;
+                SugarClient.CurrentConnectionConfig.IsAutoCloseConnection = isAutoCloseConnection;
             }
             return result;
         }
