@@ -78,7 +78,7 @@ namespace Ralrolix.AppBase.Daos
             finally
             {
                 // Puts back the caller's setting even when a hook or a query throws, since the
-                // config belongs to the shared client.
+                // config belongs to the client, which outlives this call.
                 SugarClient.CurrentConnectionConfig.IsAutoCloseConnection = isAutoCloseConnection;
             }
             return result;
